@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class EnemyFollow : MonoBehaviour
+{
+    [SerializeField] private PlayerChecker checker;
+    [SerializeField] private float speed;
+    private Transform target;
+    private Vector3 difference;
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        if(checker.result == false)
+        {
+            return;
+        }
+        // Target is fetched once and kept, even after checker.result later turns false.
+        if(target == null)
+        {
+            target = checker.GetTarget().gameObject.GetComponent<Transform>();
+        }
+        difference = target.transform.position - transform.transform.position;
+        // Step is capped at speed * Time.deltaTime, so movement is frame-rate independent;
+        // MoveTowards never overshoots, and the Vector2 conversion drops the z offset.
+        transform.transform.position = Vector2.MoveTowards(transform.transform.position, target.transform.position, speed * Time.deltaTime);
+    }
+}
