@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PlayerInventory : MonoBehaviour
+{
+    [SerializeField] private int food;
+
+    public int GetFood()
+    {
+        return food;
+    }
+}
