@@ -35,6 +35,12 @@ public class Gun : MonoBehaviour
         fireAction.canceled += OnStopFire;
     }
 
+    void OnDestroy()
+    {
+        fireAction.performed -= OnFire;
+        fireAction.canceled -= OnStopFire;
+    }
+
     public void SetBonusDamage(int val) { bonusDamage = val; }
 
     /// <summary>

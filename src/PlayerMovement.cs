@@ -36,6 +36,13 @@ public class PlayerMovement : MonoBehaviour
 
     }
 
+    private void OnDestroy()
+    {
+        moveAction.started -= OnMovement;
+        moveAction.performed -= OnMovement;
+        moveAction.canceled -= StopMovement;
+    }
+
     private void Update()
     {
         pointerVector = Camera.main.ScreenToWorldPoint(Mouse.current.position.ReadValue());

@@ -22,6 +22,11 @@ public class Portal : MonoBehaviour
         interactAction.performed += OnInteract;
     }
 
+    void OnDestroy()
+    {
+        interactAction.performed -= OnInteract;
+    }
+
     private void OnTriggerEnter2D(Collider2D collision)
     {
         if (collision.GetComponent<PlayerInteract>() != null)

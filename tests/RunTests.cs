@@ -144,6 +144,10 @@ public class RunTests : SceneTest
         Host.Frame();
         Assert.Equal((1, 7, "ResultScene"), (PlayerPrefs.GetInt("success"), PlayerPrefs.GetInt("earnedFood"), Host.sceneName));
         Assert.Equal(4, new JsonManager().GetDataFromJson(0).lastStartDay);
+
+        PlayerPrefs.SetInt("success", 0);
+        interact.Press(1f);
+        Assert.Equal(0, PlayerPrefs.GetInt("success"));
     }
 
     [Fact]

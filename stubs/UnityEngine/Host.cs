@@ -156,26 +156,26 @@ namespace UnityEngine
             }
         }
 
+        // OnDestroy goes to the behaviours that have woken.
+        private static void Unload(GameObject go)
+        {
+            go.destroyed = true;
+            go.components.OfType<MonoBehaviour>().Where(b => b.awoken).ToList().ForEach(b => Send(b, "OnDestroy"));
+        }
+
         private static void EndFrame()
         {
-            foreach (Object o in destroyQueue)
+            foreach (GameObject go in destroyQueue.OfType<GameObject>())
             {
-                o.destroyed = true;
-                if (o is GameObject go)
-                {
-                    scene.Remove(go);
-                }
-                else if (o is Component c)
-                {
-                    c.gameObject.components.Remove(c);
-                }
+                Unload(go);
+                scene.Remove(go);
             }
             destroyQueue.Clear();
             if (sceneToLoad == null)
             {
                 return;
             }
-            scene.ForEach(go => go.destroyed = true);
+            scene.ForEach(Unload);
             scene.Clear();
             invokes.Clear();
             touching.Clear();

@@ -79,9 +79,8 @@ namespace UnityEngine
         public float r;
         public float g;
         public float b;
-        public float a;
 
-        public static Color red => new Color { r = 1, a = 1 };
-        public static Color white => new Color { r = 1, g = 1, b = 1, a = 1 };
+        public static Color red => new Color { r = 1 };
+        public static Color white => new Color { r = 1, g = 1, b = 1 };
     }
 }
