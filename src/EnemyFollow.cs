@@ -20,11 +20,11 @@ public class EnemyFollow : MonoBehaviour
         // Target is fetched once and kept, even after checker.result later turns false.
         if(target == null)
         {
-            target = checker.GetTarget().gameObject.GetComponent<Transform>();
+            target = checker.GetTarget();
         }
-        difference = target.transform.position - transform.transform.position;
+        difference = target.position - transform.position;
         // Step is capped at speed * Time.deltaTime, so movement is frame-rate independent;
         // MoveTowards never overshoots, and the Vector2 conversion drops the z offset.
-        transform.transform.position = Vector2.MoveTowards(transform.transform.position, target.transform.position, speed * Time.deltaTime);
+        transform.position = Vector2.MoveTowards(transform.position, target.position, speed * Time.deltaTime);
     }
 }
