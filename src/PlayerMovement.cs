@@ -81,7 +81,7 @@ public class PlayerMovement : MonoBehaviour
 
     void OnMovement(InputAction.CallbackContext ctx)
     {
-        dir = new Vector2(ctx.ReadValue<Vector2>().x, ctx.ReadValue<Vector2>().y);
+        dir = ctx.ReadValue<Vector2>();
         footstepsAud.Play();
     }
 
@@ -104,7 +104,7 @@ public class PlayerMovement : MonoBehaviour
         Vector3 scaler2 = handParent.transform.localScale;
         scaler2.x *= -1;
         scaler2.y *= -1;
-        handParent.gameObject.transform.localScale = scaler2;
+        handParent.transform.localScale = scaler2;
 
         // The gun keeps its own flip flag, which must stay in step with isRight or bullets fly
         // backwards.
