@@ -24,13 +24,13 @@ public class Bullet : MonoBehaviour
     void Update()
     {
         // A zero-length ray only checks the bullet's current point for a solid collider.
-        RaycastHit2D backwardRay = Physics2D.Raycast(transform.position, transform.up, 0, whatIsSolid);
+        RaycastHit2D hitInfo = Physics2D.Raycast(transform.position, transform.up, 0, whatIsSolid);
 
-        if (backwardRay.collider != null)
+        if (hitInfo.collider != null)
         {
-            if (backwardRay.collider.GetComponent<EnemyHealth>() != null)
+            if (hitInfo.collider.GetComponent<EnemyHealth>() != null)
             {
-                backwardRay.collider.GetComponent<EnemyHealth>().TakeDamage(damage);
+                hitInfo.collider.GetComponent<EnemyHealth>().TakeDamage(damage);
             }
             DestroyBullet();
         }
