@@ -118,7 +118,6 @@ public class StartPackManager : MonoBehaviour
         saveData.currentFood = 20;
         saveData.currentDay = 1;
         saveData.persons = new();
-        saveData.persons = new();
         saveData.lastStartDay = 0;
         saveData.lastMixDay = 0;
         saveData.lastNewcomeDay = 1;
